@@ -1,0 +1,15 @@
+using Xunit;
+
+// The scene is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Steps
+{
+    // Loads the scene as the example does, then does each step.
+    public static Scene Play(string level, params string[] steps)
+    {
+        Scene scene = Scene.Load(level);
+        System.Array.ForEach(steps, scene.Step);
+        return scene;
+    }
+}
