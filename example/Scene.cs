@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class Scene
 {
@@ -19,6 +20,7 @@ public class Scene
         (game.CurrentLevel, game.Objectives, game.Complete, game.Lost, game.LooseReason) = (1, 1, false, false, 0);
         Scene scene = new Scene();
         Action build = name == "bike" || name == "car" ? () => scene.Road(name == "bike")
+            : name == "boat" ? scene.Boat
             : name == "permissions" ? scene.Permissions
             : throw new ArgumentException("unknown scene: " + name);
         build();
@@ -127,6 +129,37 @@ public class Scene
         state = () => "camera on " + follows() + ", map on " + map.m_Target + ", control " + On(control(first)) + "/" + On(control(second))
             + ", Parking " + Shown(parking) + ", Parking2 " + Shown(parking2) + ", controls " + (controls.alpha == 1 ? "shown" : "hidden")
             + ", spawner under " + spawner.transform.parent + ", dead zone sounds " + On(deadZone.sound1.activeSelf) + "/" + On(deadZone.sound2.activeSelf);
+    }
+
+    // The buoy is in the enemy's range; the ship, mine, dead zone and dock are not.
+    void Boat()
+    {
+        GameObject ship = Add("Ship", 0, -60, null, "Player"), enemy = Add("Enemy"), mine = Add("Mine", 60), bar = Add("HealthBar");
+        GameObject explosion = Add("Explosion", 0, 0, Add("Particles", 0, 0, null, "Particle"));
+        ShipController input = ship.AddComponent<ShipController>();
+        DamageManager damage = ship.AddComponent<DamageManager>();
+        Rigidbody body = ship.AddComponent<Rigidbody>();
+        body.isKinematic = true;
+        EnemyShip chaser = enemy.AddComponent<EnemyShip>();
+        AILook ai = enemy.AddComponent<AILook>();
+        ai.enabled = false;
+        (chaser.target, chaser.speed, chaser.ShipAttack, chaser.RaycastPoint) = (ship.transform, 6, enemy.AddComponent<AudioSource>(), Add("RaycastPoint", 0, 3, enemy).transform);
+        Box(ship, 2);
+        Box(enemy, 40, true);
+        Box(Add("Hull", 0, 0, enemy, "Enemy"), 4);
+        Box(mine, 2, true);
+        mine.AddComponent<Explode>().Blast = mine.AddComponent<AudioSource>();
+        explosion.AddComponent<ExplosiveParticles>();
+        explosion.SetActive(false);
+        Slider slider = bar.AddComponent<Slider>();
+        Image fill = Add("Fill", 0, 0, bar).AddComponent<Image>();
+        bar.AddComponent<PlayerHealth>().Fill = fill;
+        DeadZone(0, -100);
+        Add("Buoy", 0, 15);
+        Add("Dock", -60);
+        state = () => (enemy == null ? "enemy gone" : FormattableString.Invariant($"enemy {(ship.transform.position - enemy.transform.position).magnitude:0.##} away, AI {On(ai.enabled)}, attack {On(chaser.ShipAttack.isPlaying)}"))
+            + ", HP " + damage.HP + ", input " + On(input.controlledByInput) + ", kinematic " + On(body.isKinematic) + ", bar " + slider.value + " " + fill.color
+            + ", explosion " + (explosion.activeSelf ? "at " + explosion.transform.position : "hidden") + ", mine " + Shown(mine);
     }
 
     // Each `allow` or `deny` is a start of the game, the user answering so if asked.
