@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,6 +22,7 @@ public class Scene
         Scene scene = new Scene();
         Action build = name == "bike" || name == "car" ? () => scene.Road(name == "bike")
             : name == "boat" ? scene.Boat
+            : name == "parking" ? scene.Parking
             : name == "permissions" ? scene.Permissions
             : throw new ArgumentException("unknown scene: " + name);
         build();
@@ -160,6 +162,63 @@ public class Scene
         state = () => (enemy == null ? "enemy gone" : FormattableString.Invariant($"enemy {(ship.transform.position - enemy.transform.position).magnitude:0.##} away, AI {On(ai.enabled)}, attack {On(chaser.ShipAttack.isPlaying)}"))
             + ", HP " + damage.HP + ", input " + On(input.controlledByInput) + ", kinematic " + On(body.isKinematic) + ", bar " + slider.value + " " + fill.color
             + ", explosion " + (explosion.activeSelf ? "at " + explosion.transform.position : "hidden") + ", mine " + Shown(mine);
+    }
+
+    void Parking()
+    {
+        GameObject marker = Add("ZoneMarker"), zone = Add("Zone", 0, 0, marker), slider = Add("ParkingSlider"), boats = Add("ParkedBoats", 0, 0, null, "ParkedBoats");
+        GameObject bike = Vehicle("Bike", 20), truck = Vehicle("Truck", 40), trailer = Vehicle("Truck_Trailer", 60), boat = Vehicle("Boat", 80), bay = Add("Bay", 0, 40);
+        marker.AddComponent<bl_MiniMapItem>();
+        Box(zone, 6, true);
+        Box(bay, 6, true);
+        bay.AddComponent<ParkingCheck>();
+        slider.AddComponent<Slider>();
+        ParkingSlider filler = slider.AddComponent<ParkingSlider>();
+        Text percent = Add("Percent", 0, 0, slider).AddComponent<Text>();
+        filler.TextIndicator = percent.transform;
+        typeof(ParkingSlider).GetField("speed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(filler, 50f);
+        slider.SetActive(false);
+        zone.AddComponent<TriggerCheck>().parkingSlider = slider;
+        BikeControl bikeControl = bike.AddComponent<BikeControl>();
+        GameObject rider = Add("Player", 0, 0, Add("Body", 0, 0, bike));
+        RCC_CarControllerV3 truckControl = truck.AddComponent<RCC_CarControllerV3>(), trailerControl = trailer.AddComponent<RCC_CarControllerV3>();
+        ShipController boatControl = boat.AddComponent<ShipController>();
+        GameObject truckModel = Marks(truck), trailerModel = Marks(Add("Model_Trailer", 0, 0, trailer));
+        GameObject[] parked = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            Marks(parked[i] = Add("ParkedBoat" + i, 0, 0, boats));
+            parked[i].SetActive(false);
+        }
+        Vehicle("Lorry", 100).tag = "Truck";
+        Add("Edge", 0, 4);
+        Add("Road", 0, -40);
+        Func<GameObject, bool, string> park = (v, control) => v.name + " " + Shown(v) + " control " + On(control) + (v.GetComponent<Rigidbody>().constraints == RigidbodyConstraints.FreezeAll ? " frozen" : "");
+        state = () => "points in zone " + TriggerCheck.parkingTrigger + ", in bay " + ParkingCheck.parkingTrigger + ", slider " + Shown(slider) + " " + percent.text
+            + ", " + park(bike, bikeControl.activeControl) + " rider " + Shown(rider) + ", " + park(truck, truckControl.canControl) + " model " + Shown(truckModel)
+            + ", " + park(trailer, trailerControl.canControl) + " model " + Shown(trailerModel) + ", " + park(boat, boatControl.enabled)
+            + ", parked boats shown: " + string.Join(" ", Array.FindAll(parked, p => p.activeSelf)) + ", marker " + (marker.GetComponent<bl_MiniMapItem>() == null ? "gone" : "shown");
+    }
+
+    GameObject Vehicle(string name, float x)
+    {
+        GameObject vehicle = Add(name, x, 0, null, "Player");
+        vehicle.AddComponent<Rigidbody>();
+        foreach ((float side, float end) in new[] { (-1f, -2f), (-1f, 2f), (1f, -2f), (1f, 2f) })
+        {
+            Box(vehicle, 0.5f, false, side, end);
+        }
+        return vehicle;
+    }
+
+    // What TriggerCheck shows and hides on a parked vehicle; the Plane's first child is its parked model.
+    GameObject Marks(GameObject vehicle)
+    {
+        GameObject model = Add("Model", 0, 0, Add("Plane", 0, 0, vehicle));
+        model.SetActive(false);
+        Add("Parked 2", 0, 0, vehicle);
+        Add("Parked 1", 0, 0, vehicle);
+        return model;
     }
 
     // Each `allow` or `deny` is a start of the game, the user answering so if asked.

@@ -47,5 +47,6 @@ public class ParkingCheck : MonoBehaviour
     IEnumerator ParkingWait(Collider col)
     {
         yield return new WaitForSeconds(3f);
+        GameManager.Instance.TaskComplete();
     }
 }
