@@ -114,9 +114,10 @@ namespace UnityEngine
         {
             List<Collider> boxes = Engine.Boxes().Where(b => !b.Holds(origin, new Vector3())).ToList();
             hit = new RaycastHit();
+            direction = direction.normalized;
             for (float d = 0; d <= maxDistance && hit.collider == null; d += 0.01f)
             {
-                hit.collider = boxes.FirstOrDefault(b => b.Holds(origin + direction.normalized * d, new Vector3()));
+                hit.collider = boxes.FirstOrDefault(b => b.Holds(origin + direction * d, new Vector3()));
             }
             return hit.collider != null;
         }
