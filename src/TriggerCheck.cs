@@ -114,8 +114,6 @@ public class TriggerCheck : MonoBehaviour
                 Col.transform.Find("Parked 2").gameObject.SetActive(false);
                 secondObject = Col.transform.Find("Parked 1").gameObject;
             }
-            else if (secondObject != null)
-                secondObject.SetActive(false);
             else if (Col.gameObject.name == "Truck_Trailer")
             {
                 print("name is : " + Col.gameObject.name);

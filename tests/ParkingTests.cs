@@ -6,7 +6,6 @@ public class ParkingTests
     [InlineData("objectives=1", "Bike", "Bike shown control off frozen rider shown")]
     [InlineData("objectives=2", "Bike", "Bike shown control off frozen rider hidden")]
     [InlineData("level=1", "Truck", "Truck shown control off frozen model shown")]
-    [InlineData("level=1", "Truck_Trailer", "Truck_Trailer shown control off frozen model shown")]
     [InlineData("level=6", "Boat", "Boat hidden control off frozen, parked boats shown: ParkedBoat1,")]
     public void ZoneParksAVehicleWithFourPointsInForTwoSeconds(string setting, string vehicle, string parked)
     {
@@ -17,6 +16,18 @@ public class ParkingTests
         Assert.Contains("slider hidden", scene.Line());
         Assert.EndsWith("marker gone", scene.Line());
         Assert.Single(UnityEngine.Debug.Logged, log => log.StartsWith("task complete"));
+    }
+
+    [Fact]
+    public void TrailerParkedAfterTheTruckShowsItsOwnModel()
+    {
+        Scene scene = Steps.Play("parking", "Truck:Zone", "3", "Truck:Road");
+        scene.things["ZoneMarker"].AddComponent<bl_MiniMapItem>();
+        scene.things["Zone"].SetActive(false);
+        scene.things["Zone"].SetActive(true);
+        scene.Step("Truck_Trailer:Zone");
+        scene.Step("3");
+        Assert.Contains("Truck_Trailer shown control off frozen model shown", scene.Line());
     }
 
     [Theory]

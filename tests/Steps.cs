@@ -5,7 +5,6 @@ using Xunit;
 
 public static class Steps
 {
-    // Loads the scene as the example does, then does each step.
     public static Scene Play(string level, params string[] steps)
     {
         Scene scene = Scene.Load(level);

@@ -14,7 +14,6 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static int frame;
 
-        // Empties the scene.
         public static void Clear()
         {
             objects.ToList().ForEach(Object.Destroy);
