@@ -36,7 +36,6 @@ public class AndroidPermissionsUsage
     }
 
     
-    private static Action<string> ds;
     public void InitiatePermissionsUsage()
     {
         if (!CheckPermissions())
@@ -44,7 +43,6 @@ public class AndroidPermissionsUsage
             AskForGrantPermissions();
         }
     }
-    private static Action<string> dt;
     bool CheckPermissions()
     {
 
