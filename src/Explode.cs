@@ -23,8 +23,7 @@ public class Explode : MonoBehaviour
             {
                 other.GetComponent<ShipController>().controlledByInput = false;
                 other.GetComponent<DamageManager>().HP = 0;
-                Rigidbody r = other.GetComponent<Rigidbody>();
-                r.isKinematic = false;
+                other.GetComponent<Rigidbody>().isKinematic = false;
             }
             else
             {
