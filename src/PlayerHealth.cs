@@ -36,9 +36,9 @@ public class PlayerHealth : MonoBehaviour
         if(dm != null)
         {
             slider.value = dm.HP;
-            // Float casts avoid integer division; HP 50 of MaxHealth 100 gives 0.5, halfway
+            // A float cast avoids integer division; HP 50 of MaxHealth 100 gives 0.5, halfway
             // between the two colors.
-            Fill.color = Color.Lerp(MinHealthColor, MaxHealthColor, (float)dm.HP / (float)MaxHealth);
+            Fill.color = Color.Lerp(MinHealthColor, MaxHealthColor, (float)dm.HP / MaxHealth);
         }
 
     }
